@@ -193,4 +193,13 @@ public class GameTests
         Type("set Level2BoardTime 9.5", "set Level2BoardName Cat", "click Level2Board SubmitScore");
         Assert.Equal("Cat 9.50 Bob 12.35  ", string.Join(" ", new[] { 1, 2, 3 }.SelectMany(row => new[] { Text("Level2BoardName" + row), Text("Level2BoardScore" + row) })));
     }
+
+    [Fact]
+    public void LevelEightOpenedFromTheMenuKeepsItsBestAndIgnoresT()
+    {
+        Begin();
+        Type("click LevelManager LoadEight", "keys 150 RightArrow", "keys 1 T", "keys 1");
+        Assert.Equal(8, Scene);
+        Assert.InRange(PlayerPrefs.GetFloat("Level8"), 1, 4);
+    }
 }

@@ -102,7 +102,7 @@ public class LevelController : MonoBehaviour
                     }
                 }
 
-                if (levelCount == 8)
+                if (levelCount == 8 && gauntletOn)
                 {
                     FindObjectOfType<GauntletManager>().SendMessage("CompleteGauntlet");
                 }
@@ -123,10 +123,9 @@ public class LevelController : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.T))
         {
-            gauntletManager.FinishLevel();
-
             if (gauntletOn)
             {
+                gauntletManager.FinishLevel();
                 SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
             }
         }
