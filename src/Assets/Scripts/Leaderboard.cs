@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
@@ -30,14 +29,14 @@ public class Leaderboard : MonoBehaviour
             {
                 names[i].text = msg[i].Username.Substring(1,  msg[i].Username.Length - 1);
 
-                var place = ((Convert.ToString(msg[i].Username))[0]);
+                var place = msg[i].Username[0];
 
                 string placement = place.ToString();
                 int numPlacement = int.Parse(placement);
 
                 print(placement);
 
-                scores[i].text = (Convert.ToString(msg[i].Score)).Insert(numPlacement, ".");
+                scores[i].text = msg[i].Score.ToString().Insert(numPlacement, ".");
         }
         }));
     }
