@@ -171,20 +171,14 @@ public class PlayerControls : MonoBehaviour
         //--------------------------------------------------------------------------------
         if (Mathf.Abs(rb.velocity.x) > maxSpeed)
         {
-            Vector2 newVelX = rb.velocity;
-            float velocityX = newVelX.x;
-            velocityX = Mathf.Clamp(velocityX, -maxSpeed, maxSpeed);
-            rb.velocity = new Vector2(velocityX, newVelX.y);
+            rb.velocity = new Vector2(Mathf.Clamp(rb.velocity.x, -maxSpeed, maxSpeed), rb.velocity.y);
         }
         //--------------------------------------------------------------------------------
         // Y change
         //--------------------------------------------------------------------------------
         if (Mathf.Abs(rb.velocity.y) > maxVertSpeed)
         {
-            Vector2 newVelY = rb.velocity;
-            float velocityY = newVelY.y;
-            velocityY = Mathf.Clamp(velocityY, -maxVertSpeed, maxVertSpeed);
-            rb.velocity = new Vector2(newVelY.x, velocityY);
+            rb.velocity = new Vector2(rb.velocity.x, Mathf.Clamp(rb.velocity.y, -maxVertSpeed, maxVertSpeed));
         }
         if (grounded)
         {
