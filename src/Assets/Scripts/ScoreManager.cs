@@ -33,7 +33,7 @@ public class ScoreManager : MonoBehaviour
         int index = 3;
         for (int i = 0; i < inputScore.text.Length; i++)
         {
-            if (inputScore.text[i].ToString() == ".")
+            if (inputScore.text[i] == '.')
             {
                 index = i;
                 break;
